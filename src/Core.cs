@@ -83,7 +83,7 @@ public class Core : MonoBehaviour
     void GetRemoteConfig()
     {
         string platform = Application.platform.ToString();
-        string url = "https://config.example/config/app.php?ref=" + Settings.instance.sku + "&platform=" + platform + "";
+        string url = Settings.instance.configURL + "?ref=" + Settings.instance.sku + "&platform=" + platform + "";
 		StartCoroutine (WWWRequest(url, delegate(string obj)
 			{
                 // Check if the object is not null

@@ -146,7 +146,6 @@ public class Game : MonoBehaviour {
 						isPaused = true;
 						Tutorial.instance.Show (6);
 						GameManager.instance.PlayMusic (Music.Game);
-						Tutorial.instance.End ();
 						tutNextRoundPlayMusic = false;
 						Core.instance.Invoke (3, () => {
 								isPaused = false;
