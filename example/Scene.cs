@@ -43,7 +43,6 @@ public class Scene {
         gm.sfx = Audio("Sfx", gm.gameObject, null);
         gm.buttonSFX = new AudioClip { name = "button" };
         gm.buttonMenuSFX = new AudioClip { name = "menu" };
-        gm.successSFX = new AudioClip { name = "success" };
         gm.masterMixer = new AudioMixer();
         gm.dbText = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "src/db.csv")));
 

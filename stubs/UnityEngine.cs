@@ -419,9 +419,17 @@ namespace UnityEngine {
     public class AudioSource : Behaviour {
         public AudioClip clip;
         public float volume = 1;
+        public bool isPlaying;
 
-        public void Play() => Debug.Log("[audio] " + gameObject.name + " plays " + clip?.name);
-        public void Stop() => Debug.Log("[audio] " + gameObject.name + " stops");
+        public void Play() {
+            isPlaying = true;
+            Debug.Log("[audio] " + gameObject.name + " plays " + clip?.name);
+        }
+
+        public void Stop() {
+            if (isPlaying) Debug.Log("[audio] " + gameObject.name + " stops");
+            isPlaying = false;
+        }
     }
 
     public class ParticleSystem : Component {
