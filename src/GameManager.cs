@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System;
 
 
@@ -177,7 +178,8 @@ public class GameManager : MonoBehaviour {
         playerProgressFileContent = File.ReadAllText(playerProgressFilePath);
 
         // These words are removed from saved progress on every load, so they never count toward
-        // the total. A repeated entry is harmless because Replace removes every occurrence.
+        // the total. A repeated entry is harmless because Replace removes every occurrence. Words
+        // are two characters each, so only a match at an even offset is a stored word.
         var filterWords = new string[] {
 
             "短腿",
@@ -202,7 +204,7 @@ public class GameManager : MonoBehaviour {
 
         foreach (var word in filterWords) {
             if (playerProgressFileContent.Contains(word)) {
-                playerProgressFileContent = playerProgressFileContent.Replace(word, string.Empty);
+                playerProgressFileContent = Regex.Replace(playerProgressFileContent, "\\G((?:..)*?)" + Regex.Escape(word), "$1");
             }
         }
 
@@ -212,8 +214,8 @@ public class GameManager : MonoBehaviour {
 
     public void Archive(string word) {
 
-        // Words already present are not added or saved again.
-        if (!playerProgressFileContent.Contains(word)) {
+        // Words already present, at an even offset, are not added or saved again.
+        if (!Regex.IsMatch(playerProgressFileContent, "^(?:..)*?" + Regex.Escape(word))) {
             playerProgressFileContent += word;
 
             StartCoroutine(SavePlayerProgress());
@@ -287,9 +289,12 @@ public class GameManager : MonoBehaviour {
 
     /// <summary>
     /// Cross-fades over 0.25 s. The outgoing source is stopped when its fade ends, and the incoming
-    /// one starts silent and rises to full volume.
+    /// one starts silent and rises to full volume. A fade still running from an earlier switch is
+    /// dropped first.
     /// </summary>
     public void PlayMusic(Music music) {
+        Go.killAllTweensWithTarget(mainMusicSource);
+        Go.killAllTweensWithTarget(gameMusicSource);
         if (music == Music.Game) {
 
             Go.to(mainMusicSource, 0.25f, new GoTweenConfig().floatProp("volume", 0.0f).onComplete((obj) => {

@@ -56,6 +56,7 @@ public class IconResizer : MonoBehaviour
 				var path = Application.persistentDataPath + "/" + size + ".png";
 				var pngData = newTexture.EncodeToPNG();
 				File.WriteAllBytes(path, pngData);
+				DestroyImmediate(newTexture);
 				Debug.Log(path);
 			});
 		}

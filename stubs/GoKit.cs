@@ -15,6 +15,10 @@ public class Go : MonoBehaviour {
         return tween;
     }
 
+    public static void killAllTweensWithTarget(object target) {
+        if (instance != null) instance.tweens.RemoveAll(tween => tween.target == target);
+    }
+
     void Update() {
         foreach (var tween in tweens.ToArray()) {
             if (tween.Step(Time.deltaTime)) tweens.Remove(tween);
@@ -26,7 +30,7 @@ public class AbstractGoTween {
 }
 
 public class GoTween : AbstractGoTween {
-    readonly object target;
+    internal readonly object target;
     readonly float duration;
     readonly GoTweenConfig config;
     float elapsed = 0;

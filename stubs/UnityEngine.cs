@@ -27,6 +27,8 @@ namespace UnityEngine {
 
         public static GameObject Instantiate(GameObject original) => original.Clone();
 
+        public static void DestroyImmediate(Object obj) => Destroy(obj);
+
         public static void Destroy(Object obj) {
             if (obj is GameObject go) {
                 go.transform.SetParent(null);
