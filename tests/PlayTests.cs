@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 8: play, from the example's start.
+/// Play, from the example's start.
 /// </summary>
 public class PlayTests {
 

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 9 to 15: the platform services, through their stand-ins.
+/// The platform services, through their stand-ins.
 /// </summary>
 public class ServiceTests {
 

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 16 to 19: the editor tools, as the inspector sets their flags, and the helpers, called directly.
+/// The editor tools, as the inspector sets their flags, and the helpers, called directly.
 /// </summary>
 public class ToolTests {
 
