@@ -88,11 +88,11 @@ public class Core : MonoBehaviour
 			{
                 // Check if the object is not null
 				if(string.IsNullOrEmpty (obj)) return;
-                Debug.Log(obj.ToString());
+                Debug.Log(obj);
                 
                 try
                 {
-                    Functions_Native.remoteConfig = RemoteConfig.CreateFromJSON(obj.ToString());
+                    Functions_Native.remoteConfig = RemoteConfig.CreateFromJSON(obj);
                 } catch (Exception ex)
                 {
                     Debug.Log(ex.ToString());

@@ -287,7 +287,7 @@ public class Game : MonoBehaviour {
 				if (inputText.GetComponent<Text> ().text.Length == 4) {
 						string current = inputText.GetComponent<Text> ().text;
 						for (int i = 0; i < correctWords.Count; i++) {
-								if (current [i].ToString () != correctWords [i].ToString ()) {
+								if (current [i].ToString () != correctWords [i]) {
 										isCorrect = false;
 										break;//no need to check further
 								}

@@ -34,7 +34,7 @@ public class GameManager : MonoBehaviour {
 
     [NonSerialized]
     public List<Question> database;
-    [HeaderAttribute("UI")]
+    [Header("UI")]
     public GameObject main;
     public GameObject scoreText;
     public GameObject howto;
@@ -86,7 +86,7 @@ public class GameManager : MonoBehaviour {
     public bool isTutorial {
         get {
 
-            return !PlayerPrefs.HasKey("Tutorial") ? true : false;
+            return !PlayerPrefs.HasKey("Tutorial");
         }
         set {
             PlayerPrefs.SetInt("Tutorial", 1);

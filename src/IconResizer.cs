@@ -37,7 +37,7 @@ public class IconResizer : MonoBehaviour
 		{
 			for (int j = 0; j < result.width; ++j)
 			{
-				var newColor = source.GetPixelBilinear((float) j / (float) result.width, (float) i / (float) result.height);
+				var newColor = source.GetPixelBilinear((float) j / result.width, (float) i / result.height);
 				result.SetPixel(j, i, newColor);
 			}
 		}

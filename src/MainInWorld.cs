@@ -30,7 +30,7 @@ public class MainInWorld : MonoBehaviour {
 
         // Example: 300 stored characters make 150 words; with 600 questions this gives 0.25, so
         // the width is 27.5.
-        float wordPercent = GameManager.instance.playerProgressFileContent.Length / 2f / (float)GameManager.instance.database.Count;
+        float wordPercent = GameManager.instance.playerProgressFileContent.Length / 2f / GameManager.instance.database.Count;
 
         float newWidth = wordPercent * progressWidth;
 
