@@ -177,12 +177,10 @@ public class Game : MonoBehaviour {
 			
 				//get correct word 
 				correctWords.Clear ();
-				string log = string.Empty;
 				List<string> letters = new List<string> ();
 				for (int i = 0; i < currentQuestion.letters.Count; i++) {
 						correctWords.Add (currentQuestion.letters [i]);
 						letters.Add (currentQuestion.letters [i]);
-						log += currentQuestion.letters [i];
 				}
 				Functions.Shuffle (letters);
 			

@@ -31,13 +31,11 @@ public class GoSplineQuadraticBezierSolver : AbstractGoSplineSolver
 			float C_a = 4 * C * A - B * B;
 			float B_A = 2 * A + B;
 			float A_B_C = A + B + C;
-			float lenAtOne = 0.25f / A * ( B_A * Mathf.Sqrt( A_B_C ) - B * Mathf.Sqrt( C ) ) + C_a / ( 8 * Mathf.Pow( A, 1.5f ) ) * ( Mathf.Log( 2 * Mathf.Sqrt( A * A_B_C ) + B_A ) - Mathf.Log( 2 * Mathf.Sqrt( A * C ) + B ) );
-			length = lenAtOne;
+			length = 0.25f / A * ( B_A * Mathf.Sqrt( A_B_C ) - B * Mathf.Sqrt( C ) ) + C_a / ( 8 * Mathf.Pow( A, 1.5f ) ) * ( Mathf.Log( 2 * Mathf.Sqrt( A * A_B_C ) + B_A ) - Mathf.Log( 2 * Mathf.Sqrt( A * C ) + B ) );
 		}
 		else
 		{
-			var seg = a[0];
-			length = 2 * seg.magnitude;
+			length = 2 * a[0].magnitude;
 		}
 
 		return length;
