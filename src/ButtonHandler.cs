@@ -162,9 +162,9 @@ public class ButtonHandler : MonoBehaviour
 			}
 		} else if( Application.platform == RuntimePlatform.Android )
 		{
-			using( AndroidJavaClass cls_LeadboardController = new AndroidJavaClass( "com.momo.Functions" ) )
+			using( AndroidJavaClass cls = new AndroidJavaClass( "com.momo.Functions" ) )
 			{
-				var shown = cls_LeadboardController.CallStatic<bool>("ShowLeadboardUI");
+				var shown = cls.CallStatic<bool>("ShowLeadboardUI");
 				if (!shown)
 				{
 					GameManager.instance.Alert( "You're not signed in the Google Play Games yet ..." );

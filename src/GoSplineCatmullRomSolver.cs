@@ -32,11 +32,11 @@ public class GoSplineCatmullRomSolver : AbstractGoSplineSolver
 		var distL = Vector3.Distance( _nodes[0], _nodes[_nodes.Count - 2] );
 		var scaleF = distL / Vector3.Distance( _nodes[1], _nodes[0] );
 		var scaleL = distF / Vector3.Distance( _nodes[_nodes.Count - 2], _nodes[0] );
-		var tempNode = _nodes[0] + ( _nodes[1] - _nodes[0] ) * scaleF;
+		var lastNode = _nodes[0] + ( _nodes[1] - _nodes[0] ) * scaleF;
 		var firstNode = _nodes[0] + ( _nodes[_nodes.Count - 2] - _nodes[0] ) * scaleL;
 
 		_nodes.Insert( 0, firstNode );
-		_nodes.Add( tempNode );
+		_nodes.Add( lastNode );
 	}
 
 
